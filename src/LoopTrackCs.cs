@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class LoopTrackCs : MonoBehaviour {
+	public static LoopTrackCs looptrackCs;
+	public GameObject Player;
+
+	void Awake(){
+		looptrackCs = this;
+	}
+}
