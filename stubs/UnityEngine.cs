@@ -126,7 +126,7 @@ public static class Engine {
 		if(steps.MoveNext())
 			routines.Add((owner, steps, Time.time + ((steps.Current as WaitForSeconds)?.seconds ?? 0)));
 	}
-	internal static IEnumerable<Collider> Colliders(){
+	internal static List<Collider> Colliders(){
 		return GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider>()).ToList();
 	}
 
@@ -148,7 +148,7 @@ public static class Engine {
 					Resume(r.owner, r.steps);
 			}
 		// OnTriggerEnter goes to both objects in the frame two colliders, one a trigger, begin to overlap.
-		List<Collider> cs = Colliders().ToList();
+		List<Collider> cs = Colliders();
 		HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
 		for(int i = 0; i < cs.Count; i++)
 			for(int j = i + 1; j < cs.Count; j++)
