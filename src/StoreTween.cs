@@ -140,13 +140,17 @@ public class storeTween : MonoBehaviour {
 	public void Swipe(){
 		
 		if(Input.GetMouseButtonDown(0)){
+			firstPressPos = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
 			ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 			if (Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit)){
 				if (hit.transform.name == "Recommend"){
 					
 					print ("isclicked on google............");	
 					
-					PlayerPrefs.SetInt(GameEnums.Coins,PlayerPrefs.GetInt(GameEnums.Coins) + 2000);
+					if (PlayerPrefs.GetInt ("RecommendDone") == 0) {
+						PlayerPrefs.SetInt ("RecommendDone", 1);
+						PlayerPrefs.SetInt(GameEnums.Coins,PlayerPrefs.GetInt(GameEnums.Coins) + 2000);
+					}
 				}
 				
 				if (hit.transform.name == "Share"){
@@ -315,6 +319,9 @@ public class storeTween : MonoBehaviour {
 		}
 		
 		if(Input.GetMouseButtonUp(0)) {
+			secondPressPos = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
+			currentSwipe = new Vector2(secondPressPos.x - firstPressPos.x, secondPressPos.y - firstPressPos.y);
+			currentSwipe.Normalize();
 			if (currentSwipe.y > 0 && currentSwipe.x > -0.5f && currentSwipe.x < 0.5f && index < 4){
 				index++;
 				if(index == 0){

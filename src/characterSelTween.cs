@@ -73,7 +73,7 @@ public class characterSelTween : MonoBehaviourGUI {
 		TotalCoins.text = "" + (PlayerPrefs.GetInt (GameEnums.Coins));
 		
 		home.pixelInset = new Rect (0, 0, Screen.width / 10, Screen.width / 10);
-		// Slot 1 starts with its price and title hidden; Swipe hides the neighbours of the current
+		// Slot 1 starts with its price and title hidden; Swipe hides every slot but the current
 		// index again on release.
 		priceArray [1].SetActive (false);
 		titleArray [1].SetActive (false);
@@ -153,16 +153,13 @@ public class characterSelTween : MonoBehaviourGUI {
 		if(Input.GetMouseButtonDown(0))
 		{
 
-			// firstPressPos is only recorded while PopupManager.mee exists and the waiting close
-			// button is hidden; otherwise the release compares against the previous press.
-			if(PopupManager.mee && !PopupManager.mee.waitingPopClose.activeInHierarchy)
-				firstPressPos = new Vector2 (Input.mousePosition.x, Input.mousePosition.y);   
+			firstPressPos = new Vector2 (Input.mousePosition.x, Input.mousePosition.y);   
 			ray=Camera.main.ScreenPointToRay(Input.mousePosition);
 			if(Physics.Raycast(ray,out hit))
 			{
 				// Every button below is blocked while the waiting close button is shown; only
 				// waitingClose still reacts.
-				if(!PopupManager.mee.waitingPopClose.activeInHierarchy)
+				if(!PopupManager.mee || !PopupManager.mee.waitingPopClose.activeInHierarchy)
 				{
 					
 				print(index+" hit.transform.name "+hit.transform.name);
@@ -399,20 +396,12 @@ public class characterSelTween : MonoBehaviourGUI {
 				print(index+" : index");
 				
 				
-				// Only the slots next to the new index are reset, which is enough because a swipe
-				// moves one step. After a tap that jumps several slots, an old slot can stay
-				// scaled up.
-				if(index > 0)
+				// Every slot is reset, as a tap on Ch1..Ch7 can jump several slots.
+				for(int i=0;i<MainChars.Length;i++)
 				{
-					MainChars[index-1].transform.localScale=new Vector3(1,1,1);
-					priceArray[index-1].SetActive(false);
-					titleArray[index-1].SetActive(false);
-				}
-				if(index < 6)
-				{
-					MainChars[index+1].transform.localScale=new Vector3(1,1,1);
-					priceArray[index+1].SetActive(false);
-					titleArray[index+1].SetActive(false);
+					MainChars[i].transform.localScale=new Vector3(1,1,1);
+					priceArray[i].SetActive(false);
+					titleArray[i].SetActive(false);
 				}
 				
 				MainChars[index].transform.localScale=new Vector3(2,2,2);

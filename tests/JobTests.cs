@@ -49,9 +49,9 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void RecommendGives2000CoinsOnEveryTap(){
+	public void RecommendGives2000CoinsOnce(){
 		Run("tap Recommend\ntap Recommend", "StorePage");
-		Assert.Equal(4000, Coins);
+		Assert.Equal(2000, Coins);
 	}
 
 	[Theory]
@@ -121,6 +121,12 @@ public class JobTests {
 		Assert.Contains("Title4 active True", output);
 		Assert.Contains("Char4 active True position (30, 0, 0) scale (2, 2, 2)", output);
 		Assert.Equal(3, characterSelTween.index);
+		// A scene without the popup manager.
+		Run("", "CharacterSelection");
+		PopupManager.mee = null;
+		Host.Press(500, 400);
+		Host.Release(500, 400);
+		Assert.Equal(4, characterSelTween.index);
 	}
 
 	[Fact]
