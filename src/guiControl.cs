@@ -3,8 +3,7 @@ using UnityEngine;
 public class guiControl : MonoBehaviour {
 
  /// <summary>
- /// The cross-derived scale. xval*ydashval reduces to minscreen*buttonheight ... wait: it equals
- /// (w/h)*(pageres/w) = pageres/h.
+ /// The cross-derived scale: xval*ydashval, which equals (w/h)*(pageres/w) = pageres/h.
  /// </summary>
  public static float zval;// toatal scale value
  public static float xval;// pixel in width to pixel in hight
