@@ -27,17 +27,17 @@ void  Update (){
 		{
 			// Inside 30 units the coin moves at 200 units/s, so from the edge it reaches the
 			// player in about 0.15 s.
-			this.transform.position = Vector3.MoveTowards ( this.transform.position, new Vector3(player.position.x, player.position.y, player.position.z), Time.deltaTime * 200 );
+			this.transform.position = Vector3.MoveTowards ( this.transform.position, player.position, Time.deltaTime * 200 );
 		}
     }
     
 }
 
-void OnEnabled()  {
+void OnEnable()  {
 }
 
-void  OnTriggerEnter ( Collider cold  ){
-	if(cold.tag=="Player")
+void  OnTriggerEnter ( Collider other  ){
+	if(other.tag=="Player")
 	{
 		// On contact the coin goes back to its start local position, so it is back in place when
 		// coinsVisibleCheck reactivates it.
