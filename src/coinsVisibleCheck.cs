@@ -6,9 +6,7 @@ public class coinsVisibleCheck : MonoBehaviour {
 	/// </summary>
 	private GameObject coinSet;	// coins groped in this game ob
 	
-	private float PlayerXpos;	
-	private int tempNum;	
-	private bool temp;
+	private float refillLineZ;	
 	
 	void  Start (){
 		
@@ -19,14 +17,13 @@ public class coinsVisibleCheck : MonoBehaviour {
 	void  Update (){
 		if(LoopTrackCs.looptrackCs.Player)
 		{		
-			PlayerXpos=LoopTrackCs.looptrackCs.Player.transform.position.z-150;
+			refillLineZ=LoopTrackCs.looptrackCs.Player.transform.position.z-150;
 			// A coin set more than 150 units behind the player along z is a candidate to refill.
-			if(PlayerXpos>this.transform.position.z)
+			if(refillLineZ>this.transform.position.z)
 			{
 				// Random.Range with ints excludes the max, so this is 0 or 1: about half of the
 				// frames refill the set while it stays behind.
-				tempNum=Random.Range(0,2);
-				if(tempNum==1)
+				if(Random.Range(0,2)==1)
 				{
 					restoreCoins ();
 				}
