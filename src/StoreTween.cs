@@ -142,7 +142,7 @@ public class storeTween : MonoBehaviour {
 		if(Input.GetMouseButtonDown(0)){
 			firstPressPos = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
 			ray = Camera.main.ScreenPointToRay(Input.mousePosition);
-			if (Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit)){
+			if (Physics.Raycast(ray, out hit)){
 				if (hit.transform.name == "Recommend"){
 					
 					print ("isclicked on google............");	
