@@ -63,7 +63,7 @@ public class characterSelTween : MonoBehaviourGUI {
 		playTexture = Resources.Load ("PlayButton") as Texture2D;      
 		buyTexture = Resources.Load ("BuyButton") as Texture2D;
 		
-		playOrBuy = GameObject.Find ("playOrBuys").gameObject;      
+		playOrBuy = GameObject.Find ("playOrBuys");      
 		playOrBuy.transform.renderer.material.mainTexture = buyTexture;
 		
 		// Index 0 always shows Play, because TotalUnlockedChars is never below 0.

@@ -51,7 +51,6 @@ public class GameObject : Object {
 		all.Add(this);
 		transform = AddComponent<Transform>();
 	}
-	public GameObject gameObject { get { return this; } }
 	public bool activeInHierarchy { get { return activeSelf && (!transform.parent || transform.parent.gameObject.activeInHierarchy); } }
 	public Renderer renderer { get { return GetComponent<Renderer>(); } }
 	public GUIText guiText { get { return GetComponent<GUIText>(); } }
